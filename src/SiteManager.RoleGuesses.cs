@@ -454,7 +454,7 @@ public partial class SiteManager : MonoBehaviour
     public void MaybeOyabun_Ate()
     {
         //Sequence利用可能化
-        Sequence Cc = DOTween.Sequence();
+        Sequence sequence = DOTween.Sequence();
 
 
         Debug.Log("おやぶんの位置は確定していない：おやぶん 木札無し");
@@ -478,23 +478,23 @@ public partial class SiteManager : MonoBehaviour
 
                     // The aim marker and the character's aim view are both scheduled at 2x
                     // MessageOkuriTime so they appear together; e.g. with 0.5 s that is 1 s in.
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         SiteH_Aimed();
                     });
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         CharaMSC.ShowSiteH_Aimed();
                     });
 
                     //あなたが[hoge]！
-                    Cc.InsertCallback(MessageOkuriTime*4f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*4f, ()=>
                     {
                         // The reveal message follows at 4x and its second part at 8x
                         // MessageOkuriTime, which keeps the order aim, reveal, follow-up.
                         YouAreHoge2_Unmask(5);
                     });
-                    Cc.InsertCallback(MessageOkuriTime*8f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*8f, ()=>
                     {
                         YouAreHoge3_Unmask();
                     }); 
@@ -518,21 +518,21 @@ public partial class SiteManager : MonoBehaviour
                     //茶箱Close
                     CloseBrownBoxCommon();
 
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         SiteG_Aimed();
                     });
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         CharaMSC.ShowSiteG_Aimed();
                     });
 
                     //あなたが[hoge]！
-                    Cc.InsertCallback(MessageOkuriTime*4f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*4f, ()=>
                     {
                         YouAreHoge2_Unmask(5);
                     });
-                    Cc.InsertCallback(MessageOkuriTime*8f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*8f, ()=>
                     {
                         YouAreHoge3_Unmask();
                     }); 
@@ -554,21 +554,21 @@ public partial class SiteManager : MonoBehaviour
                     //茶箱Close
                     CloseBrownBoxCommon();
 
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         SiteF_Aimed();
                     });
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         CharaMSC.ShowSiteF_Aimed();
                     });
 
                     //あなたが[hoge]！
-                    Cc.InsertCallback(MessageOkuriTime*4f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*4f, ()=>
                     {
                         YouAreHoge2_Unmask(5);
                     });
-                    Cc.InsertCallback(MessageOkuriTime*8f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*8f, ()=>
                     {
                         YouAreHoge3_Unmask();
                     }); 
@@ -590,21 +590,21 @@ public partial class SiteManager : MonoBehaviour
                     //茶箱Close
                     CloseBrownBoxCommon();
 
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         SiteE_Aimed();
                     });
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         CharaMSC.ShowSiteE_Aimed();
                     });
 
                     //あなたが[hoge]！
-                    Cc.InsertCallback(MessageOkuriTime*4f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*4f, ()=>
                     {
                         YouAreHoge2_Unmask(5);
                     });
-                    Cc.InsertCallback(MessageOkuriTime*8f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*8f, ()=>
                     {
                         YouAreHoge3_Unmask();
                     }); 
@@ -626,21 +626,21 @@ public partial class SiteManager : MonoBehaviour
                     //茶箱Close
                     CloseBrownBoxCommon();
 
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         SiteD_Aimed();
                     });
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         CharaMSC.ShowSiteD_Aimed();
                     });
 
                     //あなたが[hoge]！
-                    Cc.InsertCallback(MessageOkuriTime*4f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*4f, ()=>
                     {
                         YouAreHoge2_Unmask(5);
                     });
-                    Cc.InsertCallback(MessageOkuriTime*8f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*8f, ()=>
                     {
                         YouAreHoge3_Unmask();
                     }); 
@@ -662,21 +662,21 @@ public partial class SiteManager : MonoBehaviour
                     //茶箱Close
                     CloseBrownBoxCommon();
 
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         SiteC_Aimed();
                     });
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         CharaMSC.ShowSiteC_Aimed();
                     });
 
                     //あなたが[hoge]！
-                    Cc.InsertCallback(MessageOkuriTime*4f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*4f, ()=>
                     {
                         YouAreHoge2_Unmask(5);
                     });
-                    Cc.InsertCallback(MessageOkuriTime*8f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*8f, ()=>
                     {
                         YouAreHoge3_Unmask();
                     }); 
@@ -698,21 +698,21 @@ public partial class SiteManager : MonoBehaviour
                     //茶箱Close
                     CloseBrownBoxCommon();
 
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         SiteB_Aimed();
                     });
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         CharaMSC.ShowSiteB_Aimed();
                     });
 
                     //あなたが[hoge]！
-                    Cc.InsertCallback(MessageOkuriTime*4f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*4f, ()=>
                     {
                         YouAreHoge2_Unmask(5);
                     });
-                    Cc.InsertCallback(MessageOkuriTime*8f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*8f, ()=>
                     {
                         YouAreHoge3_Unmask();
                     }); 
@@ -734,21 +734,21 @@ public partial class SiteManager : MonoBehaviour
                     //茶箱Close
                     CloseBrownBoxCommon();
 
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         SiteA_Aimed();
                     });
-                    Cc.InsertCallback(MessageOkuriTime*2f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*2f, ()=>
                     {
                         CharaMSC.ShowSiteA_Aimed();
                     });
 
                     //あなたが[hoge]！
-                    Cc.InsertCallback(MessageOkuriTime*4f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*4f, ()=>
                     {
                         YouAreHoge2_Unmask(5);
                     });
-                    Cc.InsertCallback(MessageOkuriTime*8f, ()=>
+                    sequence.InsertCallback(MessageOkuriTime*8f, ()=>
                     {
                         YouAreHoge3_Unmask();
                     }); 
