@@ -22,7 +22,7 @@ public partial class SiteManager : MonoBehaviour
 
         //桃太郎陣営のCPU処理
         if(ActiveSiteRoll == 1 || ActiveSiteRoll == 2)
-        {//1:おやぶんのサイト 2:桃太郎のサイト
+        {//1:ももたろうのサイト 2:桃メイトのサイト
             // RollFNum and PushedBtnFlg are reset at the start of each branch, because the helper
             // calls below report their choice through these fields rather than through return
             // values.
